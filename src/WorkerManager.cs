@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace atela {
     /// <summary>
@@ -84,11 +85,7 @@ namespace atela {
                     }
                 }
 
-                List<Mover> others = new List<Mover>();
-                others.AddRange(items);
-                others.AddRange(enemies);
-                others.AddRange(bullets);
-                foreach (Mover other in others) {
+                foreach (Mover other in items.Concat<Mover>(enemies).Concat(bullets)) {
                     if (other.grazable && other.hitArea != null && other.hitArea.Touches(grazeRing)) {
                         player.Graze(other);
                         other.Graze(player);
