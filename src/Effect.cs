@@ -53,12 +53,14 @@ namespace atela {
 
     // かすりの粒．ランダムな方向に飛ぶ
     class GrazeEffect : Effect {
+        protected Texture2D texture;
         public GrazeEffect(Vector2 pos_, WorkerManager workers_)
             : base(pos_, Global.random.NextDouble() * Math.PI * 2, 3, 20, workers_) {
+            texture = Renderer.graze;
         }
 
         public override void Render() {
-            Renderer.sprite.Draw(Renderer.graze, pos, new Rectangle(0, 0, 8, 8), Fade, 0,
+            Renderer.sprite.Draw(texture, pos, new Rectangle(0, 0, 8, 8), Fade, 0,
                 new Vector2(4, 4), 1, SpriteEffects.None, LayerDepth.AirEffect);
         }
     }
@@ -67,11 +69,7 @@ namespace atela {
     class GrazeEffectStrong : GrazeEffect {
         public GrazeEffectStrong(Vector2 pos_, WorkerManager workers_)
             : base(pos_, workers_) {
-        }
-
-        public override void Render() {
-            Renderer.sprite.Draw(Renderer.grazeStr, pos, new Rectangle(0, 0, 8, 8), Fade, 0,
-                new Vector2(4, 4), 1, SpriteEffects.None, LayerDepth.AirEffect);
+            texture = Renderer.grazeStr;
         }
     }
 
