@@ -87,8 +87,6 @@ namespace atela {
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );
-
-            base.Render();
         }
     }
 
@@ -111,8 +109,6 @@ namespace atela {
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );
-
-            base.Render();
         }
     }
 
@@ -135,8 +131,6 @@ namespace atela {
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );
-
-            base.Render();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -123,6 +124,35 @@ namespace atela.Tests {
             Assert.Contains(workers.bullets, bullet => bullet is LaserBody && bullet.hitArea is HitAreaRectangle);
             Assert.True(workers.bullets.Count > 10);
             Draw();
+        }
+
+        // 一つの弾だけを黒地に描き，その画素を返す
+        Color[] DrawAlone(Bullet bullet) {
+            GraphicsDevice device = fixture.game.GraphicsDevice;
+            using (RenderTarget2D target = new RenderTarget2D(device, 200, 200)) {
+                device.SetRenderTarget(target);
+                device.Clear(Color.Black);
+                Renderer.sprite.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend);
+                bullet.Render();
+                Renderer.sprite.End();
+                device.SetRenderTarget(null);
+                Color[] pixels = new Color[200 * 200];
+                target.GetData(pixels);
+                return pixels;
+            }
+        }
+
+        [Fact]
+        public void LaserSegmentsDrawOnlyTheirOwnSprite() {
+            Vector2 at = new Vector2(100, 100);
+            // 右向き: 頭なら中心の右にも色が出るが，胴は中心より左の細い帯だけ
+            Color[] body = DrawAlone(new LaserDamy(at, 0, 40, 0, 0, workers));
+            Assert.NotEqual(Color.Black, body[100 * 200 + 94]);
+            Assert.Equal(Color.Black, body[100 * 200 + 102]);
+            // 尾は横に倒した頭だけで，縦には伸びない
+            Color[] tail = DrawAlone(new LaserTail(at, 0, 40, 0, 0, workers));
+            Assert.NotEqual(Color.Black, tail[100 * 200 + 120]);
+            Assert.Equal(Color.Black, tail[120 * 200 + 100]);
         }
     }
 }
