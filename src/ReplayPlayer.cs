@@ -4,11 +4,10 @@ namespace atela {
     class ReplayPlayer : Player {
         public ReplayPlayer(WorkerManager workers_, Stream stream)
             : base(workers_, 0) {
-            Stream str = stream;
             // The seed passed as 0 is replaced by the first value in the stream, so the stream
             // must start with the seed before the frame states.
             replayData = new ReplayData(0);
-            replayData.LoadData(str);
+            replayData.LoadData(stream);
             seed = replayData.getData();
         }
 
