@@ -64,7 +64,7 @@ namespace atela {
                 Color.White,
                 (float)angle,
                 new Vector2(5.5f, 40.5f),
-                new Vector2(1, size / (float)40),
+                new Vector2(1, size / 40f),
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );
@@ -83,7 +83,7 @@ namespace atela {
                 Color.White,
                 (float)angle,
                 new Vector2(5.5f, 40.5f),
-                new Vector2(1, size / (float)40),
+                new Vector2(1, size / 40f),
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );
@@ -105,7 +105,7 @@ namespace atela {
                 Color.White,
                 (float)angle,
                 new Vector2(5.5f, 40.5f),
-                new Vector2(1, size / (float)40),
+                new Vector2(1, size / 40f),
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );
@@ -127,7 +127,7 @@ namespace atela {
                 Color.White,
                 (float)(angle + Math.PI / 2),
                 new Vector2(5.5f, 40.5f),
-                new Vector2(1, size / (float)40),
+                new Vector2(1, size / 40f),
                 SpriteEffects.None,
                 LayerDepth.Bullet + 0.01f
                 );

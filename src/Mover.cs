@@ -194,7 +194,7 @@ namespace atela {
                     Color.Black,
                     (float)angle,
                     new Vector2(120, 120),
-                    (hitArea as HitAreaCircle).hitRadius / (float)120,
+                    (hitArea as HitAreaCircle).hitRadius / 120,
                     SpriteEffects.None,
                     0.0f);
             }
@@ -208,7 +208,7 @@ namespace atela {
                     Color.Black,
                     (float)angle,
                     new Vector2(16, 16),
-                    new Vector2((hitArea as HitAreaRectangle).hitRangeX / (float)16, (hitArea as HitAreaRectangle).hitRangeY / (float)16),
+                    new Vector2((hitArea as HitAreaRectangle).hitRangeX / 16, (hitArea as HitAreaRectangle).hitRangeY / 16),
                     SpriteEffects.None,
                     0.0f
                     );
@@ -223,7 +223,7 @@ namespace atela {
                     color,
                     (float)angle,
                     new Vector2(120, 120),
-                    (hitArea as HitAreaCircle).hitRadius / (float)120,
+                    (hitArea as HitAreaCircle).hitRadius / 120,
                     SpriteEffects.None,
                     0.0f);
             }
@@ -235,7 +235,7 @@ namespace atela {
                     color,
                     (float)angle,
                     new Vector2(16, 16),
-                    new Vector2((hitArea as HitAreaRectangle).hitRangeX / (float)16, (hitArea as HitAreaRectangle).hitRangeY / (float)16),
+                    new Vector2((hitArea as HitAreaRectangle).hitRangeX / 16, (hitArea as HitAreaRectangle).hitRangeY / 16),
                     SpriteEffects.None,
                     0.0f
                     );

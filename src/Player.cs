@@ -171,7 +171,7 @@ namespace atela {
                     Color.White,
                     (float)angle,
                     new Vector2(26.5f, 26.5f),
-                    ((hitArea as HitAreaCircle).hitRadius + grazeRange) / (float)52,
+                    ((hitArea as HitAreaCircle).hitRadius + grazeRange) / 52,
                     SpriteEffects.None,
                     LayerDepth.Player
                     );
