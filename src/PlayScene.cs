@@ -37,25 +37,25 @@ namespace atela
 
         protected virtual void SetEnemy()
         {
-            // Spawns lined up in order of level; the last two numbers appear to be the level range
-            // each enemy belongs to.
-            workers.Add(new EnemyBlue(new Vector2(-50, Global.CenterOfField.Y), 0, workers, 2, 8));
-            workers.Add(new EnemyBlue(new Vector2(Global.ScoreWindowX + 50, Global.CenterOfField.Y), Math.PI, workers, 4, 8));
-            workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, -50),  Math.PI / 2, workers, 6, 8));
+            // Listed in order of level; the last two numbers are the level at which each enemy comes
+            // in and the level at which it leaves.
+            workers.Add(new EnemyBlue(new Vector2(-50, Global.CenterOfField.Y), 0, workers, Score.BlueLevel, Score.OrangeLevel));
+            workers.Add(new EnemyBlue(new Vector2(Global.ScoreWindowX + 50, Global.CenterOfField.Y), Math.PI, workers, 4, Score.OrangeLevel));
+            workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, -50),  Math.PI / 2, workers, 6, Score.OrangeLevel));
 
-            workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, Global.ScoreWindowY + 50), Math.PI * 3 / 2, workers, 6, 8));
+            workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, Global.ScoreWindowY + 50), Math.PI * 3 / 2, workers, 6, Score.OrangeLevel));
 
-            workers.Add(new EnemyOrange(new Vector2(-50, Global.CenterOfField.Y), 0, workers, 8, 14));
-            workers.Add(new EnemyOrange(new Vector2(Global.ScoreWindowX + 50, Global.CenterOfField.Y), Math.PI, workers, 8, 14));
+            workers.Add(new EnemyOrange(new Vector2(-50, Global.CenterOfField.Y), 0, workers, Score.OrangeLevel, Score.RedLevel));
+            workers.Add(new EnemyOrange(new Vector2(Global.ScoreWindowX + 50, Global.CenterOfField.Y), Math.PI, workers, Score.OrangeLevel, Score.RedLevel));
 
             workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, -50), Math.PI / 2, workers, 10, 12));
             workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, Global.ScoreWindowY + 50), Math.PI * 3 / 2, workers, 10, 12));
 
-            workers.Add(new EnemyOrange(new Vector2(Global.CenterOfField.X, -50), Math.PI / 2, workers, 12, 14));
-            workers.Add(new EnemyOrange(new Vector2(Global.CenterOfField.X, Global.ScoreWindowY + 50), Math.PI * 3 / 2, workers, 12, 14));
+            workers.Add(new EnemyOrange(new Vector2(Global.CenterOfField.X, -50), Math.PI / 2, workers, 12, Score.RedLevel));
+            workers.Add(new EnemyOrange(new Vector2(Global.CenterOfField.X, Global.ScoreWindowY + 50), Math.PI * 3 / 2, workers, 12, Score.RedLevel));
 
-            workers.Add(new EnemyRed(new Vector2(Global.ScoreWindowX + 50, Global.CenterOfField.Y), Math.PI, workers, 14, 100));
-            workers.Add(new EnemyRed(new Vector2(-50, Global.CenterOfField.Y), 0, workers, 14, 100));
+            workers.Add(new EnemyRed(new Vector2(Global.ScoreWindowX + 50, Global.CenterOfField.Y), Math.PI, workers, Score.RedLevel, 100));
+            workers.Add(new EnemyRed(new Vector2(-50, Global.CenterOfField.Y), 0, workers, Score.RedLevel, 100));
 
             workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, -50), Math.PI / 2, workers, 17, 21));
             workers.Add(new EnemyBlue(new Vector2(Global.CenterOfField.X, Global.ScoreWindowY + 50), Math.PI * 3 / 2, workers, 19, 21));
